@@ -70,7 +70,7 @@ namespace MWMRun
 
                 foreach (string param in args)
                 {
-                    sb.Append(param);
+                    sb.Append("\"" + param + "\" ");
                 }
                 Run(sb.ToString());
             }

@@ -25,8 +25,8 @@ namespace MWMRun
         /// <summary>
         /// Запуск myWebMachine 
         /// </summary>
-        /// <param name="paramsX">Параметры для запуска</param>
-        public static void Run(string paramsX)
+        /// <param name="arguments">Параметры для запуска</param>
+        public static void Run(string arguments)
         {
             ReturnToMainPath();
             try
@@ -42,7 +42,7 @@ namespace MWMRun
                     //Checking for admin access
                     adminRun = adminRun ||  File.Exists(appDataPath + @"\MyWebmachine" + @"\admin.acc");
                     Process proc = Process.Start(
-                                new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + "myWebMachine.exe", paramsX)
+                                new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + "myWebMachine.exe", arguments)
                                 {
 
                                     WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
